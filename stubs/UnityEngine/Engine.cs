@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's own small part: Time, Screen, Input, Application, and the
-// engine that wakes scripts and carries out Destroy. Not the engine; only what the game's scripts
-// and the example's scene call.
+// engine that loads a scene and plays its frames, calling Awake, Start and Update and carrying out
+// Destroy. Not the engine; only what the game's scripts and the example's scene call.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -16,6 +16,11 @@ namespace UnityEngine
         /// Seconds since the play began, and the length of the last frame.
         /// </summary>
         public static float time, deltaTime;
+
+        /// <summary>
+        /// Frames played since the play began.
+        /// </summary>
+        public static int frameCount;
     }
 
     /// <summary>
@@ -69,15 +74,30 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The engine's part: wakes scripts and carries out Destroy.
+    /// The engine's part: loads a scene and plays its frames.
     /// </summary>
     public static class Engine
     {
 
         /// <summary>
-        /// Set by Application.Quit.
+        /// Set by Application.Quit; no frame is played after it.
         /// </summary>
         public static bool quit;
+
+        /// <summary>
+        /// Length of every frame in seconds; Load sets it to 1/60.
+        /// </summary>
+        public static float frameStep;
+
+        /// <summary>
+        /// Root of the loaded scene.
+        /// </summary>
+        private static GameObject scene;
+
+        /// <summary>
+        /// Scripts whose Start has run.
+        /// </summary>
+        private static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
         /// <summary>
         /// Buttons held this frame and the frame before.
@@ -88,6 +108,61 @@ namespace UnityEngine
         /// Objects to destroy at the end of the frame.
         /// </summary>
         internal static List<GameObject> pendingDestroys = new List<GameObject>();
+
+        /// <summary>
+        /// Destroys the scene loaded before, begins a play at time 0 with no button held, and
+        /// wakes the scripts of the new scene in hierarchy order, so the first object's wake first.
+        /// </summary>
+        public static void Load(GameObject root)
+        {
+            if (scene != null)
+            {
+                pendingDestroys.Add(scene);
+            }
+            CarryOutDestroys();
+            scene = root;
+            quit = false;
+            frameStep = 1f / 60;
+            Time.time = 0;
+            Time.deltaTime = 0;
+            Time.frameCount = 0;
+            heldButtons.Clear();
+            started.Clear();
+            Random.generator = new System.Random(0);
+            Wake(root);
+        }
+
+        /// <summary>
+        /// Plays one frame with these buttons held: Start on scripts not yet started, then Update
+        /// on every script of the live objects under the scene's root, then the Destroys.
+        /// </summary>
+        public static void Frame(params string[] buttons)
+        {
+            if (quit)
+            {
+                return;
+            }
+            heldButtonsBefore = heldButtons;
+            heldButtons = new HashSet<string>(buttons);
+            Time.deltaTime = frameStep;
+            Time.time += frameStep;
+            Time.frameCount++;
+            foreach (MonoBehaviour script in Scripts(scene))
+            {
+                if (started.Add(script))
+                {
+                    Send(script, "Start");
+                }
+            }
+            foreach (MonoBehaviour script in Scripts(scene))
+            {
+                if (started.Contains(script))
+                {
+                    Send(script, "Update");
+                }
+            }
+            CarryOutDestroys();
+        }
 
         /// <summary>
         /// Calls Awake on every script under an object, in hierarchy order.
