@@ -15,11 +15,18 @@ public class Scene
     public RectTransform canvas;
 
     /// <summary>
-    /// The scripts of the scene.
+    /// The singleton that owns timing and tempo.
     /// </summary>
     public DGA dga;
-    public InputManager inputManager;
+
+    /// <summary>
+    /// Draws the player's input at the start line.
+    /// </summary>
     public WaveGenerator waveGenerator;
+
+    /// <summary>
+    /// Scrolls the notes and scores the input.
+    /// </summary>
     public WaveFormMover waveFormMover;
 
     /// <summary>
@@ -43,10 +50,9 @@ public class Scene
         // DGA comes first, so it wakes before any script reads DGA.control.
         GameObject control = Rect(canvas, 0, 0, 0, 0, 0, 0).gameObject;
         dga = control.AddComponent<DGA>();
-        inputManager = control.AddComponent<InputManager>();
+        dga.inputManager = control.AddComponent<InputManager>();
         dga.tempo = 2;
         dga.waveFormTransparancyColor = new Color(1, 1, 1, 0.3f);
-        dga.inputManager = inputManager;
 
         backgroundImage = Image(canvas, 0, 0, 1, 1, 0, new Color(0.1f, 0.1f, 0.2f, 1));
         VariateBackgroundColor background = backgroundImage.gameObject.AddComponent<VariateBackgroundColor>();
