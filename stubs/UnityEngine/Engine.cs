@@ -111,7 +111,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys the scene loaded before, begins a play at time 0 with no button held, and
-        /// wakes the scripts of the new scene in hierarchy order, so the first object's wake first.
+        /// wakes the scripts of the new scene in hierarchy order, so the first object's scripts wake first.
         /// </summary>
         public static void Load(GameObject root)
         {
@@ -179,7 +179,7 @@ namespace UnityEngine
         /// Carries out the Destroys of the frame: each object leaves its parent, and it and its
         /// children count as destroyed.
         /// </summary>
-        internal static void CarryOutDestroys()
+        private static void CarryOutDestroys()
         {
             foreach (GameObject gameObject in pendingDestroys)
             {
