@@ -77,9 +77,9 @@ public class Scene
         waveGenerator.waveFormBackgroundRectTransform = waveFormBackground;
         waveGenerator.waveFormTopRectTransform = topSide.transform as RectTransform;
         waveGenerator.waveFormBottomRectTransform = bottomSide.transform as RectTransform;
-        waveGenerator.topPrefab = Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
-        waveGenerator.bottomPrefab = Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
-        waveGenerator.simultaneousPrefab = Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
+        waveGenerator.topPrefab = Prefab();
+        waveGenerator.bottomPrefab = Prefab();
+        waveGenerator.simultaneousPrefab = Prefab();
         waveGenerator.waveBlockWrapper = Rect(null, 0.5f, 0.5f, 0.5f, 0.5f, 0, 0).gameObject;
         waveGenerator.waveBlockWrapper.AddComponent<SpawnCleaner>().threshold = -20;
 
@@ -96,9 +96,9 @@ public class Scene
         waveFormMover.musicPatterns = new WaveFormMover.SingleMusicPattern[] { new WaveFormMover.SingleMusicPattern() };
         waveFormMover.patternSize = 32;
         waveFormMover.minNoteStep = 1;
-        waveFormMover.singleBlockPrefab = Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
-        waveFormMover.simultaneousBlockPrefab = Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
-        Image(waveFormMover.simultaneousBlockPrefab.transform, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1));
+        waveFormMover.singleBlockPrefab = Prefab();
+        waveFormMover.simultaneousBlockPrefab = Prefab();
+        Prefab().transform.SetParent(waveFormMover.simultaneousBlockPrefab.transform, false);
         waveFormMover.waveFormWrapperTransform = waveFormWrapper;
         waveFormMover.waveFormWrapper = waveFormWrapper;
         waveFormMover.waveFormSocketWrapper = socketWrapper;
@@ -134,6 +134,14 @@ public class Scene
         rect.anchorMax = new Vector2(maxX, maxY);
         rect.sizeDelta = new Vector2(width, height);
         return rect;
+    }
+
+    /// <summary>
+    /// Makes a white blank image outside the scene, for a prefab.
+    /// </summary>
+    private static GameObject Prefab()
+    {
+        return Image(null, 0, 0, 0, 0, 0, new Color(1, 1, 1, 1)).gameObject;
     }
 
     /// <summary>

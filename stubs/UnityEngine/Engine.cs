@@ -147,19 +147,18 @@ namespace UnityEngine
             Time.deltaTime = frameStep;
             Time.time += frameStep;
             Time.frameCount++;
-            foreach (MonoBehaviour script in Scripts(scene))
+            // Objects parented into the scene from here on start and update next frame.
+            List<MonoBehaviour> scripts = Scripts(scene);
+            foreach (MonoBehaviour script in scripts)
             {
                 if (started.Add(script))
                 {
                     Send(script, "Start");
                 }
             }
-            foreach (MonoBehaviour script in Scripts(scene))
+            foreach (MonoBehaviour script in scripts)
             {
-                if (started.Contains(script))
-                {
-                    Send(script, "Update");
-                }
+                Send(script, "Update");
             }
             CarryOutDestroys();
         }
