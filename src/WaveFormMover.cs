@@ -281,9 +281,9 @@ public class WaveFormMover : MonoBehaviour
     public Text lifeScoreText;
 
     /// <summary>
-    /// Holds the score calculating coefficient.
+    /// Holds the score calculating coefficient, per second.
     /// </summary>
-    private float singleScoreStep = 10;
+    private float singleScoreStep = 600;
 
     /// <summary>
     /// Stores player life score.
@@ -291,9 +291,9 @@ public class WaveFormMover : MonoBehaviour
     public float lifeScore = 1000;
 
     /// <summary>
-    /// Holds the life score calculating coefficient.
+    /// Holds the life score calculating coefficient, per second.
     /// </summary>
-    private float singleLifeScoreStep = 1;
+    private float singleLifeScoreStep = 60;
 
 
     /// <summary>
@@ -405,16 +405,16 @@ public class WaveFormMover : MonoBehaviour
     private void DetectActiveNote()
     {
         // Index of the block nearest the start line; it only moves to i when block i is nearer
-        // than block i-1.
+        // than the nearest so far.
         closestNoteIndex = 0;
         for (int i = 1; i < musicPatterns[0].musicBlocks.Length; i++)
         {
 
             Vector3 toCurrentBlock = musicPatterns[0].musicBlocks[i].musicBlockTransform.position;
-            Vector3 toPreviousBlock = musicPatterns[0].musicBlocks[i - 1].musicBlockTransform.position;
+            Vector3 toClosestBlock = musicPatterns[0].musicBlocks[closestNoteIndex].musicBlockTransform.position;
             Vector3 toGameStatus = startLine.position;
 
-            if ((toCurrentBlock - toGameStatus).sqrMagnitude < (toPreviousBlock - toGameStatus).sqrMagnitude)
+            if ((toCurrentBlock - toGameStatus).sqrMagnitude < (toClosestBlock - toGameStatus).sqrMagnitude)
             {
                 closestNoteIndex = i;
             }
@@ -448,12 +448,12 @@ public class WaveFormMover : MonoBehaviour
     private void CalculatePlayerScore()
     {
 
-        // Each frame at a matching note adds 20 score; a mismatch adds nothing.
-        playerScore += singleScoreStep * ((musicPatterns[0].musicBlocks[closestNoteIndex].waveBlockType != waveGenerator.previousWaveBlockType) ? 0 : 2);
+        // A matching note adds 1200 score a second; a mismatch adds nothing.
+        playerScore += DGA.control.clampedDeltaTime * singleScoreStep * ((musicPatterns[0].musicBlocks[closestNoteIndex].waveBlockType != waveGenerator.previousWaveBlockType) ? 0 : 2);
         playerScore = Mathf.Clamp(playerScore, 0, 2000000);
-        // A match gains 1.1 life per frame and a mismatch loses 0.8, so from 1000 a steady
-        // mismatch lasts 1250 frames.
-        lifeScore += singleLifeScoreStep * ((musicPatterns[0].musicBlocks[closestNoteIndex].waveBlockType != waveGenerator.previousWaveBlockType) ? -0.8f : 1.1f);
+        // A match gains 66 life a second and a mismatch loses 48, so from 1000 a steady
+        // mismatch lasts about 21 seconds.
+        lifeScore += DGA.control.clampedDeltaTime * singleLifeScoreStep * ((musicPatterns[0].musicBlocks[closestNoteIndex].waveBlockType != waveGenerator.previousWaveBlockType) ? -0.8f : 1.1f);
         lifeScore = Mathf.Clamp(lifeScore, 0, 2000000);
 
         scoreText.text = " " + Mathf.FloorToInt(playerScore).ToString();

@@ -99,6 +99,11 @@ public class JobTests : SceneTest
         Assert.Equal(score, mover.playerScore);
         Assert.Equal(life - 8, mover.lifeScore, 2);
         Assert.Equal(" " + Mathf.FloorToInt(mover.lifeScore), mover.lifeScoreText.text);
+
+        // At half the frame rate, half the frames take as much life in the same time.
+        Engine.frameStep = 1f / 30;
+        Play(5, "bottomInput");
+        Assert.Equal(life - 16, mover.lifeScore, 2);
     }
 
     [Fact]

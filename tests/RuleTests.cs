@@ -80,8 +80,32 @@ public class RuleTests : SceneTest
 
         // 800 frames let every note pass the start line, and end before the cycle does.
         Play(800, "bottomInput");
-        // Note 5 is the closest for the hundred pixels around its left edge, 18 or 19 frames.
-        Assert.InRange(scene.waveFormMover.playerScore, 18 * 20, 19 * 20);
+        // Note 5 is the closest for the hundred pixels around its left edge, 18 or 19 frames;
+        // a frame's 20 points are its share of a second's 1200, so the sum is rounded.
+        Assert.InRange(System.Math.Round(scene.waveFormMover.playerScore), 18 * 20, 19 * 20);
         Assert.Same(notes, scene.waveFormMover.musicPatterns[0].musicBlocks);
+
+        // Above the band, bottom notes lie farther from the start line than top ones, so the
+        // distances along the row rise and fall; each frame still scores the nearest note alone.
+        scene = new Scene();
+        RectTransform line = scene.waveFormMover.startLine as RectTransform;
+        line.anchorMin = line.anchorMax = new Vector2(0.25f, 0.8f);
+        notes = StartWithNotes(StaticConstants.WaveBlockType.bottom);
+        notes[6].waveBlockType = StaticConstants.WaveBlockType.top;
+        for (int frame = 0; frame < 400; frame++)
+        {
+            float score = scene.waveFormMover.playerScore;
+            Play(1, "bottomInput");
+            int nearest = 0;
+            for (int i = 1; i < notes.Length; i++)
+            {
+                if ((notes[i].musicBlockTransform.position - line.position).sqrMagnitude < (notes[nearest].musicBlockTransform.position - line.position).sqrMagnitude)
+                {
+                    nearest = i;
+                }
+            }
+            bool scores = nearest != 0 && nearest != notes.Length - 1 && notes[nearest].waveBlockType == StaticConstants.WaveBlockType.bottom;
+            Assert.Equal(score + (scores ? 20 : 0), scene.waveFormMover.playerScore, 2);
+        }
     }
 }
