@@ -86,7 +86,7 @@ public class InputManager : MonoBehaviour
 
         // Both keys must be held and pressed less than the threshold apart, e.g. 0.1 s; pressing
         // the second key later than that gives no simultaneous input.
-        simultaneousInputActive = (topInputActive && bottomInputActive && (Mathf.Abs(topInputStartTime - bottomInputStartTime) < simultaneousInputTimeThreshold)) ? true : false;
+        simultaneousInputActive = topInputActive && bottomInputActive && (Mathf.Abs(topInputStartTime - bottomInputStartTime) < simultaneousInputTimeThreshold);
 
     }
 

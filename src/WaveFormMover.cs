@@ -118,7 +118,7 @@ public class WaveFormMover : MonoBehaviour
                     break;
             }
 
-            musicBlock = Instantiate(blockPrefab) as GameObject;
+            musicBlock = Instantiate(blockPrefab);
             musicBlockTransform = musicBlock.transform;
             // Keeps world position when parented under the socket wrapper.
             musicBlockTransform.SetParent(waveFormSocketWrapper, true);

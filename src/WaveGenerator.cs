@@ -74,7 +74,7 @@ public class WaveGenerator : MonoBehaviour
             this.waveFormTopRectTransform = waveFormTopRectTransform;
             this.waveFormBottomRectTransform = waveFormBottomRectTransform;
 
-            wrapper = Instantiate(waveBlockWrapper) as GameObject;
+            wrapper = Instantiate(waveBlockWrapper);
             wrapperTransform = wrapper.transform;
             waveWrapperRectTransform = wrapper.transform.GetComponent<RectTransform>();
             wrapperTransform.SetParent(waveWrapper, true);
@@ -83,7 +83,7 @@ public class WaveGenerator : MonoBehaviour
             waveWrapperRectTransform.anchoredPosition = new Vector3(0, 0, 0);
 
 
-            block = Instantiate(prefab) as GameObject;
+            block = Instantiate(prefab);
             blockTransform = block.transform;
             blockTransform.SetParent(wrapperTransform, true);
             blockRectTransform = blockTransform.GetComponent<RectTransform>();
