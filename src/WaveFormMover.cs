@@ -143,20 +143,20 @@ public class WaveFormMover : MonoBehaviour
 
                 // The simultaneous prefab is expected to hold a child that becomes the matching
                 // block on the top side, with an upward pivot.
-                Transform lowerBlockTransform = musicBlockTransform.GetChild(0);
+                Transform topBlockTransform = musicBlockTransform.GetChild(0);
                 // The child is moved under the socket wrapper so it is positioned apart from its
                 // parent block.
-                lowerBlockTransform.SetParent(waveFormSocketWrapper, true);
-                RectTransform lowerBlockRectTransform = lowerBlockTransform.GetComponent<RectTransform>();
-                Image lowerBlockImage = lowerBlockTransform.GetComponent<Image>();
-                lowerBlockImage.color = waveFormTransparancyColor;
+                topBlockTransform.SetParent(waveFormSocketWrapper, true);
+                RectTransform topBlockRectTransform = topBlockTransform.GetComponent<RectTransform>();
+                Image topBlockImage = topBlockTransform.GetComponent<Image>();
+                topBlockImage.color = waveFormTransparancyColor;
 
-                lowerBlockRectTransform.pivot = new Vector2(0, 0);
-                lowerBlockRectTransform.sizeDelta = new Vector2(deltaCoefficient * defaultBlockWidth * xBlockSizeDifferenceToWave, Screen.height * blockYsize);
-                lowerBlockRectTransform.anchoredPosition = new Vector2(0, 0);
+                topBlockRectTransform.pivot = new Vector2(0, 0);
+                topBlockRectTransform.sizeDelta = new Vector2(deltaCoefficient * defaultBlockWidth * xBlockSizeDifferenceToWave, Screen.height * blockYsize);
+                topBlockRectTransform.anchoredPosition = new Vector2(0, 0);
                 anchorPosition = new Vector2(minNoteStep * relativeStartTime, waveFormTopSide.anchorMin.y);
-                lowerBlockRectTransform.anchorMin = anchorPosition;
-                lowerBlockRectTransform.anchorMax = anchorPosition;
+                topBlockRectTransform.anchorMin = anchorPosition;
+                topBlockRectTransform.anchorMax = anchorPosition;
             }
         }
 
@@ -400,7 +400,7 @@ public class WaveFormMover : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the closest mulic block to player game status object. 
+    /// Finds the music block closest to the start line.
     /// </summary>
     private void DetectActiveNote()
     {
@@ -410,11 +410,11 @@ public class WaveFormMover : MonoBehaviour
         for (int i = 1; i < musicPatterns[0].musicBlocks.Length; i++)
         {
 
-            Vector3 toCurrentBlock = musicPatterns[0].musicBlocks[i].musicBlockTransform.position;
-            Vector3 toClosestBlock = musicPatterns[0].musicBlocks[closestNoteIndex].musicBlockTransform.position;
-            Vector3 toGameStatus = startLine.position;
+            Vector3 currentBlockPosition = musicPatterns[0].musicBlocks[i].musicBlockTransform.position;
+            Vector3 closestBlockPosition = musicPatterns[0].musicBlocks[closestNoteIndex].musicBlockTransform.position;
+            Vector3 startLinePosition = startLine.position;
 
-            if ((toCurrentBlock - toGameStatus).sqrMagnitude < (toClosestBlock - toGameStatus).sqrMagnitude)
+            if ((currentBlockPosition - startLinePosition).sqrMagnitude < (closestBlockPosition - startLinePosition).sqrMagnitude)
             {
                 closestNoteIndex = i;
             }
